@@ -257,12 +257,20 @@ namespace SqlDesktopEngineSetup
 		}
 		private void ButtonSelectTragetDirectory_Click(object sender, System.EventArgs e)
 		{
-			
+			FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
+			if(folderBrowserDialog.ShowDialog() == DialogResult.OK)
+			{
+				TextBoxTargetDirectory.Text = folderBrowserDialog.SelectedPath;
+			}
 		}
 
 		private void ButtonSelectDataDirectory_Click(object sender, System.EventArgs e)
 		{
-			
+			FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
+			if(folderBrowserDialog.ShowDialog() == DialogResult.OK)
+			{
+				TextBoxDataDirectory.Text = folderBrowserDialog.SelectedPath;
+			}
 		}
 
 		private void ButtonSelectDatabase_Click(object sender, System.EventArgs e)

@@ -143,7 +143,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void SelectDatabaseButtonFillsTheBackupFile()
+		public void SelectButtonsFillTheirTextBoxes()
 		{
 			Form1 form = Open();
 			string backup = Path.Combine(NewRoot(), "kunden.bak");
@@ -154,6 +154,17 @@ namespace Tests
 				Press(f, "Open");
 			});
 			Assert.Equal(backup, ((TextBox)Member(form, "TextBoxDatabase")).Text);
+
+			string dataDirectory = ((TextBox)Member(form, "TextBoxDataDirectory")).Text;
+			Click(form, "ButtonSelectTragetDirectory_Click", delegate(Form f)
+			{
+				TreeView tree = f.Controls.OfType<TreeView>().First();
+				tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == "Personal");
+				Press(f, "OK");
+			});
+			Assert.Equal(Environment.GetFolderPath(Environment.SpecialFolder.Personal), ((TextBox)Member(form, "TextBoxTargetDirectory")).Text);
+			Click(form, "ButtonSelectDataDirectory_Click", delegate(Form f) { Press(f, "Cancel"); });
+			Assert.Equal(dataDirectory, ((TextBox)Member(form, "TextBoxDataDirectory")).Text);
 		}
 	}
 }
