@@ -97,6 +97,9 @@ namespace SqlDesktopEngineSetup
 
 			try
 			{
+				SqlServerConnection connection = new SqlServerConnection();
+				try
+				{
 				DirectoryInfo ProgramDirectory = new DirectoryInfo(TextBoxTargetDirectory.Text);
 				DirectoryInfo DataDirectory = new DirectoryInfo(TextBoxDataDirectory.Text);
 				if(!ProgramDirectory.Exists)
@@ -170,9 +173,6 @@ namespace SqlDesktopEngineSetup
 					throw ee;
 				}
 
-				SqlServerConnection connection = new SqlServerConnection();
-				try
-				{
 					this.Text = "Daten werden eingelesen...";
 					// The first connection uses sa with an empty password. This only works before
 					// the sp_password call below changes it.

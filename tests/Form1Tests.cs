@@ -143,6 +143,21 @@ namespace Tests
 		}
 
 		[Fact]
+		public void RefusedInputInstallsNothingAndLeavesTheFieldsUsable()
+		{
+			string root = NewRoot();
+			string[][] cases = { new[] { "anders", "kunde", "geheim", "Falsches Passwort!" }, new[] { "geheim", "", "geheim", "Ungültiger Username!" }, new[] { "", "kunde", "", "Ungültiges Passwort!" } };
+			foreach(string[] c in cases)
+			{
+				Form1 form = Open();
+				Assert.Equal("Fehler: " + c[3], Install(form, c[0], root + "/target", root + "/data", c[1], c[2]));
+				Assert.False(Directory.Exists(Path.Combine(root, "target", "MSSQL")));
+				Assert.All(form.Controls.OfType<TextBox>(), b => Assert.True(b.Enabled));
+				Assert.Equal(Cursors.Default, form.Cursor);
+			}
+		}
+
+		[Fact]
 		public void SelectButtonsFillTheirTextBoxes()
 		{
 			Form1 form = Open();
