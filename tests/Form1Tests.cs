@@ -64,13 +64,12 @@ namespace Tests
 				if(f is ConfirmPassword)
 				{
 					((ConfirmPassword)f).TextBoxPassword.Text = confirmation;
-					Press(f, "OK");
 				}
 				else
 				{
 					message = f.Text + ": " + f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
-					Press(f, "OK");
 				}
+				Press(f, "OK");
 			});
 			return message;
 		}
