@@ -185,11 +185,12 @@ namespace SqlServr
 					Database(database).Add(v[0]);
 					break;
 				case "EXEC SP_CHANGEDBOWNER ? ":
-					if(Database(database).IndexOf(v[0], 3) < 0)
+					List<string> record = Database(database);
+					if(record.IndexOf(v[0], 3) < 0)
 					{
 						throw new Exception("The login '" + v[0] + "' is not a user of the database '" + database + "'.");
 					}
-					Database(database)[2] = v[0];
+					record[2] = v[0];
 					break;
 				case "EXEC SP_DEFAULTDB ? , ? ":
 					Database(v[1]);
