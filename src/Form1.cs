@@ -94,6 +94,7 @@ namespace SqlDesktopEngineSetup
 			TextBoxPassword.Enabled = false;
 			TextBoxTargetDirectory.Enabled = false;
 			TextBoxUsername.Enabled = false;
+			Install.Enabled = false;
 
 			try
 			{
@@ -119,9 +120,11 @@ namespace SqlDesktopEngineSetup
 
 				ConfirmPassword cp = new ConfirmPassword();
 				cp.ShowDialog();
+				String Confirmation = cp.TextBoxPassword.Text;
+				cp.Dispose();
 				// The confirmation is checked before the empty-field checks. A mismatch is
 				// therefore reported first, even when both fields are empty.
-				if(cp.TextBoxPassword.Text != Password)
+				if(Confirmation != Password)
 					throw new Exception("Falsches Passwort!");
 				if(Username.Length == 0)
 					throw new Exception("Ungültiger Username!");
@@ -167,6 +170,7 @@ namespace SqlDesktopEngineSetup
 					// directory.
 					s.ProcessPath = TextBoxTargetDirectory.Text + @"\MSSQL\Binn\SqlServr.exe";
 					s.ShowDialog();
+					s.Dispose();
 				}
 				catch(Exception ee)
 				{
@@ -243,6 +247,7 @@ namespace SqlDesktopEngineSetup
 					TextBoxPassword.Enabled = true;
 					TextBoxTargetDirectory.Enabled = true;
 					TextBoxUsername.Enabled = true;
+					Install.Enabled = true;
 					this.Cursor = Cursors.Default;
 					connection.Close();
 				}

@@ -52,7 +52,7 @@ namespace SqlDesktopEngineSetup
 
 					ProcessStartInfo SqlStartInfo = new ProcessStartInfo (ProcessPath);
 					SqlStartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-					Process.Start(SqlStartInfo);
+					Process.Start(SqlStartInfo).Dispose();
 				}
 				catch(Exception)
 				{}
