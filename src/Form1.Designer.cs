@@ -13,7 +13,7 @@ namespace SqlDesktopEngineSetup
 			this.PictureBox1 = new System.Windows.Forms.PictureBox();
 			this.LabelTargetDirectory = new System.Windows.Forms.Label();
 			this.TextBoxTargetDirectory = new System.Windows.Forms.TextBox();
-			this.ButtonSelectTragetDirectory = new System.Windows.Forms.Button();
+			this.ButtonSelectTargetDirectory = new System.Windows.Forms.Button();
 			this.LabelDataDirectory = new System.Windows.Forms.Label();
 			this.TextBoxDataDirectory = new System.Windows.Forms.TextBox();
 			this.ButtonSelectDataDirectory = new System.Windows.Forms.Button();
@@ -62,14 +62,14 @@ namespace SqlDesktopEngineSetup
 			this.TextBoxTargetDirectory.Size = new System.Drawing.Size(240, 20);
 			this.TextBoxTargetDirectory.TabIndex = 3;
 			// 
-			// ButtonSelectTragetDirectory
+			// ButtonSelectTargetDirectory
 			// 
-			this.ButtonSelectTragetDirectory.Location = new System.Drawing.Point(368, 40);
-			this.ButtonSelectTragetDirectory.Name = "ButtonSelectTragetDirectory";
-			this.ButtonSelectTragetDirectory.Size = new System.Drawing.Size(32, 23);
-			this.ButtonSelectTragetDirectory.TabIndex = 4;
-			this.ButtonSelectTragetDirectory.Text = "...";
-			this.ButtonSelectTragetDirectory.Click += new System.EventHandler(this.ButtonSelectTragetDirectory_Click);
+			this.ButtonSelectTargetDirectory.Location = new System.Drawing.Point(368, 40);
+			this.ButtonSelectTargetDirectory.Name = "ButtonSelectTargetDirectory";
+			this.ButtonSelectTargetDirectory.Size = new System.Drawing.Size(32, 23);
+			this.ButtonSelectTargetDirectory.TabIndex = 4;
+			this.ButtonSelectTargetDirectory.Text = "...";
+			this.ButtonSelectTargetDirectory.Click += new System.EventHandler(this.ButtonSelectTargetDirectory_Click);
 			// 
 			// LabelDataDirectory
 			// 
@@ -206,7 +206,7 @@ namespace SqlDesktopEngineSetup
 				this.PictureBox1,
 				this.LabelTargetDirectory,
 				this.TextBoxTargetDirectory,
-				this.ButtonSelectTragetDirectory,
+				this.ButtonSelectTargetDirectory,
 				this.LabelDataDirectory,
 				this.TextBoxDataDirectory,
 				this.ButtonSelectDataDirectory,

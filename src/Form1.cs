@@ -26,7 +26,7 @@ namespace SqlDesktopEngineSetup
 		private System.Windows.Forms.TextBox TextBoxPassword;
 		private System.Windows.Forms.TextBox TextBoxDatabase;
 		private System.Windows.Forms.Button ButtonSelectDatabase;
-		private System.Windows.Forms.Button ButtonSelectTragetDirectory;
+		private System.Windows.Forms.Button ButtonSelectTargetDirectory;
 		private System.Windows.Forms.Button ButtonSelectDataDirectory;
 		private System.Windows.Forms.Button button1;
 		private System.Windows.Forms.PictureBox pictureBox2;
@@ -260,7 +260,7 @@ namespace SqlDesktopEngineSetup
 				MessageBox.Show(ex.Message, "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
 		}
-		private void ButtonSelectTragetDirectory_Click(object sender, System.EventArgs e)
+		private void ButtonSelectTargetDirectory_Click(object sender, System.EventArgs e)
 		{
 			FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
 			if(folderBrowserDialog.ShowDialog() == DialogResult.OK)

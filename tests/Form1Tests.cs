@@ -170,7 +170,7 @@ namespace Tests
 			Assert.Equal(backup, ((TextBox)Member(form, "TextBoxDatabase")).Text);
 
 			string dataDirectory = ((TextBox)Member(form, "TextBoxDataDirectory")).Text;
-			Click(form, "ButtonSelectTragetDirectory_Click", delegate(Form f)
+			Click(form, "ButtonSelectTargetDirectory_Click", delegate(Form f)
 			{
 				TreeView tree = f.Controls.OfType<TreeView>().First();
 				tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == "Personal");
